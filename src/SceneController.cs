@@ -26,13 +26,16 @@ public class SceneController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// This runs every frame once the game is over. The best score is only read here, under the
-		// key "highScore", and is 0 if never saved.
+		// This runs every frame once the game is over. The best score is kept under the key
+		// "highScore", saved here when this round beats it, and is 0 if never saved.
 		if (checkGameOver) {
 			canvasPlay.SetActive (false);
 			canvasGameOver.SetActive (true);
 
 			TextScore.text = "" + GameController.score;
+			if (GameController.score > PlayerPrefs.GetInt ("highScore")) {
+				PlayerPrefs.SetInt ("highScore", GameController.score);
+			}
 			TextBest.text = "" + PlayerPrefs.GetInt ("highScore");
 		}
 	}

@@ -161,6 +161,20 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void BestScoreIsKeptAcrossRounds () {
+		Play ();
+		Board ();
+		Board ();
+		Die ();
+		Program.Command ("exit");
+		Engine.Wait (1.1f);
+		Board ();
+		Die ();
+		Assert.Equal ("1", Program.scenes.TextScore.text);
+		Assert.Equal ("2", Program.scenes.TextBest.text);
+	}
+
+	[Fact]
 	public void RateOpensTheStorePage () {
 		Play ();
 		Die ();

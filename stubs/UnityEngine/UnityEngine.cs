@@ -125,6 +125,7 @@ namespace UnityEngine {
 	public static class PlayerPrefs {
 		static Dictionary<string, int> ints = new ();
 		public static int GetInt (string key) { return ints.GetValueOrDefault (key); }
+		public static void SetInt (string key, int value) { ints[key] = value; }
 	}
 
 	public static class Application {
